@@ -9,6 +9,8 @@ namespace ExistingAnalysisResultsExample
     /// </summary>
     public static class Program
     {
+        #region Public Methods/Functions
+
         /// <summary>
         /// Start
         /// </summary>
@@ -24,5 +26,7 @@ namespace ExistingAnalysisResultsExample
             tab.IsActive = true;
             application.Run(window);
         }
+
+        #endregion
     }
 }

@@ -11,6 +11,8 @@ namespace TACViewer2
     /// </summary>
     public static class Program
     {
+        #region Public Methods/Functions
+
         /// <summary>
         /// Read the file named by the first argument and report it
         /// </summary>
@@ -33,5 +35,7 @@ namespace TACViewer2
                 return 1;
             }
         }
+
+        #endregion
     }
 }

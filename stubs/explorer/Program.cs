@@ -4,13 +4,15 @@
 using System;
 using System.IO;
 
-namespace explorer
+namespace Explorer
 {
     /// <summary>
     /// Stand-in Explorer
     /// </summary>
     public static class Program
     {
+        #region Public Methods/Functions
+
         /// <summary>
         /// Show the item named by /select,&lt;path&gt;
         /// </summary>
@@ -38,5 +40,7 @@ namespace explorer
             }
             return 0;
         }
+
+        #endregion
     }
 }
