@@ -272,6 +272,13 @@ namespace ExistingAnalysisResults
             // null, hence the null check and the swallowed exceptions.
             try
             {
+                // The dictionary is only touched on the UI thread; queued rather than waited for, as
+                // the worker raising Exited holds the process's lock, which Dispose also takes.
+                if (Application.Current.Dispatcher.CheckAccess() == false)
+                {
+                    Application.Current.Dispatcher.BeginInvoke(new Action(() => P_Exited(sender, e)));
+                    return;
+                }
                 Process process = sender as Process;
                 if (process != null && _openedProcesses != null)
                 {
