@@ -233,13 +233,13 @@ namespace ExistingAnalysisResults
             catch { }
 
             // open file
-            Process prockees = Utils.StartTACViewer2(filePath);
-            if (prockees != null)
+            Process process = Utils.StartTACViewer2(filePath);
+            if (process != null)
             {
-                prockees.Exited += P_Exited;
+                process.Exited += P_Exited;
                 // Indexer assignment replaces any earlier entry for the same path instead of
                 // throwing on a duplicate key.
-                _openedProcesses[filePathLower] = prockees;
+                _openedProcesses[filePathLower] = process;
             }
         }
 
